@@ -1,0 +1,19 @@
+using HoraDoEnem.ViewModels;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace HoraDoEnem.Views
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class NavegadorPage : ContentPage
+    {
+        public NavegadorPage(string Titulo, string Url)
+        {
+            InitializeComponent();
+
+            // Every XAML binding, including the Appearing command, resolves against this view
+            // model.
+            BindingContext = new NavegadorPageViewModel(Titulo, Url);
+        }
+    }
+}
