@@ -11,7 +11,6 @@ using HoraDoEnem.Views;
 using Newtonsoft.Json;
 using RestApi;
 using Xamarin.Forms;
-using Xamarin.Forms.PlatformConfiguration.iOSSpecific;
 using Xamarin.Forms.Xaml;
 
 using Xamarin.Essentials;

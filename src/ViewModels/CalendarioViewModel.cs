@@ -10,7 +10,6 @@ using Xamarin.Forms;
 
 using Xamarin.Essentials;
 using System.Linq;
-using Xamarin.Forms.PlatformConfiguration.iOSSpecific;
 using Xamarin.Forms.Xaml;
 
 namespace HoraDoEnem.ViewModels

@@ -8,8 +8,6 @@ using Octane.Xamarin.Forms.VideoPlayer.Constants;
 using VideoPlayerView = Octane.Xamarin.Forms.VideoPlayer.VideoPlayer;
 
 using HoraDoEnem.ViewModels;
-using HoraDoEnem.Helpers;
-using HoraDoEnem.Resources;
 using HoraDoEnem.Converters;
 using HoraDoEnem.Extensions;
 
@@ -109,7 +107,7 @@ namespace HoraDoEnem.Views {
 			Tutorial.SetBinding(VisualElement.IsVisibleProperty, new Binding("ExibindoTutorial", converter: (IValueConverter)Resources["InvertBoolConverter"]));
 			RelativeLayout.SetWidthConstraint(Tutorial, Constraint.RelativeToParent(pai => pai.Width));
 			Tutorial.GestureRecognizers.Add(CriarToque("AbrirTutorial"));
-			capa.Children.Add(Tutorial);
+			((ICollection<View>)capa.Children).Add(Tutorial);
 
 			var botaoPlay = new Image {
 				Source = ImagemRecurso("HoraDoEnem.Resources.Images.btn_play.png"),
@@ -121,7 +119,7 @@ namespace HoraDoEnem.Views {
 			RelativeLayout.SetXConstraint(botaoPlay, Constraint.RelativeToView(Tutorial, (pai, vista) => vista.Width * 0.33));
 			RelativeLayout.SetWidthConstraint(botaoPlay, Constraint.RelativeToView(Tutorial, (pai, vista) => vista.Width * 0.33));
 			botaoPlay.GestureRecognizers.Add(CriarToque("AbrirTutorial"));
-			capa.Children.Add(botaoPlay);
+			((ICollection<View>)capa.Children).Add(botaoPlay);
 
 			areaVideo.Children.Add(capa);
 

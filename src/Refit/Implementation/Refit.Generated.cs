@@ -12,7 +12,7 @@ namespace Refit.Implementation
     [Preserve]
     [Obfuscation(Exclude = true)]
     [EditorBrowsable(EditorBrowsableState.Never)]
-    static partial class Generated
+    static partial class GeneratedHoraDoEnem
     {
         [ExcludeFromCodeCoverage]
         [DebuggerNonUserCode]

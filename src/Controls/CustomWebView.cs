@@ -1,0 +1,8 @@
+using Xamarin.Forms;
+
+namespace HoraDoEnem.Controls
+{
+    public class CustomWebView : WebView
+    {
+    }
+}

@@ -1,0 +1,8 @@
+namespace HoraDoEnem.Models
+{
+    public class Credencial
+    {
+        public string Login { get; set; }
+        public string Senha { get; set; }
+    }
+}

@@ -1,0 +1,16 @@
+// Stand-in for Plugin.FirebasePushNotification.FirebasePushNotificationDataEventArgs.
+using System;
+using System.Collections.Generic;
+
+namespace Plugin.FirebasePushNotification
+{
+    public class FirebasePushNotificationDataEventArgs : EventArgs
+    {
+        public FirebasePushNotificationDataEventArgs(IDictionary<string, object> data)
+        {
+            Data = data;
+        }
+
+        public IDictionary<string, object> Data { get; }
+    }
+}

@@ -1,0 +1,143 @@
+// The start: the phone stand-in run as a program. It starts the platform, points the app at the
+// server named on the command line, creates App as the phone would, then shows the visible page
+// as numbered lines and reads a line: "N" taps line N, "N text" types or picks text there,
+// "voltar" is the phone's back button, an empty line shows the screen again, "sair" ends.
+using System;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using HoraDoEnem;
+using HoraDoEnem.Models;
+using Xamarin.Essentials;
+using Xamarin.Forms;
+
+namespace Telefone
+{
+    static class Program
+    {
+        static int Main(string[] args)
+        {
+            string dados = Argumento(args, "--dados") ?? FileSystem.AppDataDirectory;
+            string servidor = Argumento(args, "--servidor");
+
+            Directory.CreateDirectory(dados);
+            FileSystem.AppDataDirectory = dados;
+            if (servidor != null)
+                Settings.BaseUrl = servidor.EndsWith("/") ? servidor : servidor + "/";
+
+            Plataforma.Iniciar();
+            App app = Plataforma.Executar(() =>
+            {
+                var novo = new App();
+                novo.SendStart();
+                return novo;
+            });
+
+            int navegador = 0, lancador = 0;
+            bool emSegundoPlano = false;
+            while (true)
+            {
+                EsperarQuieto();
+                var tela = Plataforma.Executar(() => Tela.Montar());
+                Console.WriteLine();
+                int n = 0;
+                foreach (var linha in tela.Linhas)
+                    Console.WriteLine(linha.Acao != null ? $"{++n,3}. {linha.Texto}" : $"     {linha.Texto}");
+
+                // An address opened on the device takes the user out of the app until the next line.
+                var abertos = Novos(Browser.OpenedAddresses, ref navegador).Select(e => "[navegador abriu] " + e)
+                    .Concat(Novos(Launcher.OpenedAddresses, ref lancador).Select(e => "[aparelho abriu] " + e)).ToList();
+                abertos.ForEach(Console.WriteLine);
+                if (abertos.Count > 0 && !emSegundoPlano)
+                {
+                    emSegundoPlano = true;
+                    Plataforma.Executar(() => app.SendSleep());
+                }
+
+                Console.Write("> ");
+                string entrada = Console.ReadLine();
+                if (entrada == null || entrada.Trim() == "sair")
+                    return 0;
+                entrada = entrada.Trim();
+
+                if (emSegundoPlano)
+                {
+                    emSegundoPlano = false;
+                    Plataforma.Executar(() => app.SendResume());
+                }
+
+                if (entrada == "voltar")
+                {
+                    Plataforma.Executar(Voltar);
+                    continue;
+                }
+
+                string[] partes = entrada.Split(' ', 2);
+                if (!int.TryParse(partes[0], out int numero))
+                {
+                    if (entrada != "")
+                        Console.WriteLine("Use N, N texto, voltar ou sair.");
+                    continue;
+                }
+                var tocaveis = tela.Linhas.Where(l => l.Acao != null).ToList();
+                if (numero < 1 || numero > tocaveis.Count)
+                {
+                    Console.WriteLine($"Não há item {numero}.");
+                    continue;
+                }
+                Plataforma.Postar(() => tocaveis[numero - 1].Acao(partes.Length > 1 ? partes[1] : null));
+            }
+        }
+
+        // The phone's back button: a popup first, then a modal page, then the open menu, then the
+        // app's own pages.
+        static void Voltar()
+        {
+            var popups = Rg.Plugins.Popup.Services.PopupNavigation.Instance;
+            var modais = Application.Current.MainPage.Navigation.ModalStack;
+            if (popups.PopupStack.Count > 0)
+            {
+                if (!popups.PopupStack.Last().SendBackButtonPressed())
+                    popups.PopAsync();
+            }
+            else if (modais.Count > 0)
+            {
+                if (!modais.Last().SendBackButtonPressed())
+                    Application.Current.MainPage.Navigation.PopModalAsync();
+            }
+            else if (Application.Current.MainPage is FlyoutPage flyout && flyout.IsPresented)
+            {
+                flyout.IsPresented = false;
+            }
+            else if (!Application.Current.MainPage.SendBackButtonPressed())
+            {
+                Console.WriteLine("(o aplicativo foi fechado)");
+                Environment.Exit(0);
+            }
+        }
+
+        static string[] Novos(System.Collections.Generic.List<string> lista, ref int vistos)
+        {
+            lock (lista)
+            {
+                var novos = lista.Skip(vistos).ToArray();
+                vistos = lista.Count;
+                return novos;
+            }
+        }
+
+        // Waits until the UI thread has been quiet for half a second, or 15 seconds at most.
+        static void EsperarQuieto()
+        {
+            var limite = DateTime.UtcNow.AddSeconds(15);
+            while (DateTime.UtcNow < limite && (Plataforma.Pendentes > 0 || DateTime.UtcNow - Plataforma.UltimaAtividade < TimeSpan.FromMilliseconds(500)))
+                Thread.Sleep(50);
+        }
+
+        static string Argumento(string[] args, string nome)
+        {
+            int i = Array.IndexOf(args, nome);
+            return i >= 0 && i + 1 < args.Length ? args[i + 1] : null;
+        }
+    }
+}
