@@ -29,7 +29,7 @@ namespace HoraDoEnem.Tests
         static readonly object trava = new object();
         static Servidor.Servidor servidor;
 
-        public static Servidor.Servidor Servidor
+        public static Servidor.Servidor ServidorEmTeste
         {
             get
             {
@@ -46,7 +46,7 @@ namespace HoraDoEnem.Tests
             }
         }
 
-        public static string UrlServidor => Servidor.Aplicacao.Urls.First().TrimEnd('/') + "/";
+        public static string UrlServidor => ServidorEmTeste.Aplicacao.Urls.First().TrimEnd('/') + "/";
 
         /// <summary>
         /// Starts the app on a new data folder holding the given files.
