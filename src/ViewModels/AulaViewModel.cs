@@ -113,10 +113,8 @@ namespace HoraDoEnem.ViewModels
             DebounceDispatcher.Debounce(async () =>
             {
                 var obj2 = (KeyValuePair<string, string>) obj;
-                // headerText is computed but never used; the page title below is built from the
-                // raw key, so a "C" key still reads "Habilidade C…".
                 string headerText = (obj2.Key.StartsWith("C") ? "Competência " : "Habilidade ") + obj2.Key.Substring(1);
-                await ((FlyoutPage)RootPage).Detail.Navigation.PushAsync(new PdfPage(string.Format("Habilidade {0}", obj2.Key), obj2.Value));
+                await ((FlyoutPage)RootPage).Detail.Navigation.PushAsync(new PdfPage(headerText, obj2.Value));
             }, 200);
         }
 

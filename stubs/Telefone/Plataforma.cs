@@ -70,6 +70,14 @@ namespace Telefone
 
         public static void Executar(Action acao) => Executar(() => { acao(); return true; });
 
+        // Waits until the UI thread has been quiet for half a second, or 15 seconds at most.
+        public static void AguardarQuieto()
+        {
+            var limite = DateTime.UtcNow.AddSeconds(15);
+            while (DateTime.UtcNow < limite && (Pendentes > 0 || DateTime.UtcNow - UltimaAtividade < TimeSpan.FromMilliseconds(500)))
+                Thread.Sleep(50);
+        }
+
         static void Laco()
         {
             SynchronizationContext.SetSynchronizationContext(new ContextoDaInterface());
@@ -89,6 +97,34 @@ namespace Telefone
                 if (atividade)
                     UltimaAtividade = DateTime.UtcNow;
             }
+        }
+
+        // The phone's back button: a popup first, then a modal page, then the open menu, then the
+        // app's own pages.
+        // Returns false when nothing handles it, and the phone would close the app.
+        public static bool Voltar()
+        {
+            var popups = Rg.Plugins.Popup.Services.PopupNavigation.Instance;
+            var modais = Application.Current.MainPage.Navigation.ModalStack;
+            if (popups.PopupStack.Count > 0)
+            {
+                if (!popups.PopupStack.Last().SendBackButtonPressed())
+                    popups.PopAsync();
+            }
+            else if (modais.Count > 0)
+            {
+                if (!modais.Last().SendBackButtonPressed())
+                    Application.Current.MainPage.Navigation.PopModalAsync();
+            }
+            else if (Application.Current.MainPage is FlyoutPage flyout && flyout.IsPresented)
+            {
+                flyout.IsPresented = false;
+            }
+            else
+            {
+                return Application.Current.MainPage.SendBackButtonPressed();
+            }
+            return true;
         }
 
         // The pages shown now, from the outermost (a modal page, or the main page) to the one
@@ -114,9 +150,61 @@ namespace Telefone
             return lista;
         }
 
+        static readonly HashSet<BindableObject> observados = new HashSet<BindableObject>();
+        static bool atualizando, deNovo;
+
+        // As a phone's renderers do, the page events follow at once a change of the page shown: a
+        // new main page, a push or pop, a modal page, another tab or flyout detail.
+        static void Observar(BindableObject objeto)
+        {
+            if (!observados.Add(objeto))
+                return;
+            objeto.PropertyChanged += (s, e) =>
+            {
+                if (e.PropertyName == "MainPage" || e.PropertyName == "CurrentPage" || e.PropertyName == "Detail")
+                    AtualizarTela();
+            };
+            if (objeto is Application app)
+            {
+                app.ModalPushed += (s, e) => AtualizarTela();
+                app.ModalPopped += (s, e) => AtualizarTela();
+            }
+        }
+
         static void AtualizarTela()
         {
+            if (!NaThreadDaInterface)
+            {
+                Postar(AtualizarTela);
+                return;
+            }
+            if (atualizando)
+            {
+                deNovo = true;
+                return;
+            }
+            atualizando = true;
+            try
+            {
+                do
+                {
+                    deNovo = false;
+                    EnviarEventos();
+                }
+                while (deNovo);
+            }
+            finally
+            {
+                atualizando = false;
+            }
+        }
+
+        static void EnviarEventos()
+        {
+            if (Application.Current != null)
+                Observar(Application.Current);
             var agora = PaginasVisiveis();
+            agora.ForEach(Observar);
             var antes = visiveis;
             visiveis = agora;
 

@@ -5,7 +5,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Threading;
 using HoraDoEnem;
 using HoraDoEnem.Models;
 using Xamarin.Essentials;
@@ -37,7 +36,7 @@ namespace Telefone
             bool emSegundoPlano = false;
             while (true)
             {
-                EsperarQuieto();
+                Plataforma.AguardarQuieto();
                 var tela = Plataforma.Executar(() => Tela.Montar());
                 Console.WriteLine();
                 int n = 0;
@@ -68,7 +67,11 @@ namespace Telefone
 
                 if (entrada == "voltar")
                 {
-                    Plataforma.Executar(Voltar);
+                    if (!Plataforma.Executar(Plataforma.Voltar))
+                    {
+                        Console.WriteLine("(o aplicativo foi fechado)");
+                        return 0;
+                    }
                     continue;
                 }
 
@@ -89,33 +92,6 @@ namespace Telefone
             }
         }
 
-        // The phone's back button: a popup first, then a modal page, then the open menu, then the
-        // app's own pages.
-        static void Voltar()
-        {
-            var popups = Rg.Plugins.Popup.Services.PopupNavigation.Instance;
-            var modais = Application.Current.MainPage.Navigation.ModalStack;
-            if (popups.PopupStack.Count > 0)
-            {
-                if (!popups.PopupStack.Last().SendBackButtonPressed())
-                    popups.PopAsync();
-            }
-            else if (modais.Count > 0)
-            {
-                if (!modais.Last().SendBackButtonPressed())
-                    Application.Current.MainPage.Navigation.PopModalAsync();
-            }
-            else if (Application.Current.MainPage is FlyoutPage flyout && flyout.IsPresented)
-            {
-                flyout.IsPresented = false;
-            }
-            else if (!Application.Current.MainPage.SendBackButtonPressed())
-            {
-                Console.WriteLine("(o aplicativo foi fechado)");
-                Environment.Exit(0);
-            }
-        }
-
         static string[] Novos(System.Collections.Generic.List<string> lista, ref int vistos)
         {
             lock (lista)
@@ -124,14 +100,6 @@ namespace Telefone
                 vistos = lista.Count;
                 return novos;
             }
-        }
-
-        // Waits until the UI thread has been quiet for half a second, or 15 seconds at most.
-        static void EsperarQuieto()
-        {
-            var limite = DateTime.UtcNow.AddSeconds(15);
-            while (DateTime.UtcNow < limite && (Plataforma.Pendentes > 0 || DateTime.UtcNow - Plataforma.UltimaAtividade < TimeSpan.FromMilliseconds(500)))
-                Thread.Sleep(50);
         }
 
         static string Argumento(string[] args, string nome)

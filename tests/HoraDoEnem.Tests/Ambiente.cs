@@ -53,6 +53,8 @@ namespace HoraDoEnem.Tests
         /// </summary>
         public static App IniciarApp(Dictionary<string, string> arquivos = null)
         {
+            // What the previous test left running ends first, as the phone closes an app.
+            Plataforma.AguardarQuieto();
             Settings.BaseUrl = UrlServidor;
             string pasta = Path.Combine(Path.GetTempPath(), "horadoenem-testes", Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(pasta);
@@ -113,6 +115,11 @@ namespace HoraDoEnem.Tests
         }
 
         public static void Digitar(string campo, string valor) => Tocar(campo, valor);
+
+        /// <summary>
+        /// What the server sends for an address the app hands a web view.
+        /// </summary>
+        public static string Baixar(string url) => new System.Net.Http.HttpClient().GetStringAsync(url).GetAwaiter().GetResult();
 
         public static T Pagina<T>() where T : Page => Plataforma.Executar(() => Plataforma.PaginasVisiveis().OfType<T>().LastOrDefault());
 

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.IO;
 using HoraDoEnem.Models;
@@ -18,8 +19,18 @@ namespace HoraDoEnem.Tests
             return arquivos;
         }
 
-        static string ImagemSalva() =>
-            JsonConvert.DeserializeObject<Patrocinio>(File.ReadAllText(Arquivo("sponsor.json"))).ImagemPatrocinador;
+        // The image in sponsor.json; null while the app is still writing it.
+        static string ImagemSalva()
+        {
+            try
+            {
+                return JsonConvert.DeserializeObject<Patrocinio>(File.ReadAllText(Arquivo("sponsor.json")))?.ImagemPatrocinador ?? "";
+            }
+            catch (Exception e) when (e is IOException || e is JsonException)
+            {
+                return null;
+            }
+        }
 
         [Fact]
         public void PatrocinioSalvoMostraOPatrocinadorEOLinkAbreNoAparelho()
@@ -28,10 +39,11 @@ namespace HoraDoEnem.Tests
             IniciarApp(ComPatrocinio(GuidBruno, "Bruno Lima", salvo));
 
             Assert.NotNull(Pagina<PatrocinadorPage>());
-            Aguardar(() => string.IsNullOrEmpty(ImagemSalva()), oQue: "sponsor.json reescrito pelo servidor");
+            Aguardar(() => ImagemSalva() == "", oQue: "sponsor.json reescrito pelo servidor");
 
             Tocar("ACESSE O SITE");
             Aguardar(() => Launcher.OpenedAddresses.Contains("https://patrocinio.exemplo.com.br/antigo"), oQue: "link aberto");
+            Aguardar(() => Pagina<MasterPage>() != null, segundos: 12, oQue: "guia depois do patrocinador");
         }
 
         [Fact]
@@ -40,7 +52,7 @@ namespace HoraDoEnem.Tests
             IniciarApp(ComPatrocinio(GuidAna, "Ana Souza", new Patrocinio()));
 
             Assert.NotNull(Pagina<MasterPage>());
-            Aguardar(() => !string.IsNullOrEmpty(ImagemSalva()), oQue: "sponsor.json com a imagem do servidor");
+            Aguardar(() => ImagemSalva()?.Length > 0, oQue: "sponsor.json com a imagem do servidor");
         }
     }
 }

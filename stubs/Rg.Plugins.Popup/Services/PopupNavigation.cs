@@ -1,6 +1,6 @@
 // Stand-in for Rg.Plugins.Popup.Services.PopupNavigation: a real stack of the popups shown over
-// the app. Changes run on the UI thread, as the package does; a call from another thread waits
-// for it there.
+// the app. The stack changes at the call, from any thread; the page's own events follow on the
+// UI thread, which the returned task waits for.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -23,47 +23,46 @@ namespace Rg.Plugins.Popup.Services
 
         public Task PushAsync(PopupPage page, bool animate = true)
         {
+            if (page == null)
+                throw new ArgumentNullException(nameof(page));
+            lock (pilha)
+            {
+                if (pilha.Contains(page))
+                    throw new InvalidOperationException("The page has been pushed already. Pop or remove the page before to push it again");
+                pilha.Add(page);
+            }
             return NaThreadDaInterface(() =>
             {
-                if (page == null)
-                    throw new ArgumentNullException(nameof(page));
                 page.Parent = Application.Current;
-                lock (pilha)
-                    pilha.Add(page);
                 page.SendAppearing();
             });
         }
 
         public Task PopAsync(bool animate = true)
         {
-            return NaThreadDaInterface(() =>
+            PopupPage topo;
+            lock (pilha)
             {
-                PopupPage topo;
-                lock (pilha)
-                    topo = pilha.LastOrDefault();
-                if (topo == null)
-                    throw new InvalidOperationException("No Page in PopupStack");
-                Remover(topo);
-            });
+                topo = pilha.LastOrDefault() ?? throw new IndexOutOfRangeException("No Page in PopupStack");
+                pilha.Remove(topo);
+            }
+            return NaThreadDaInterface(() => Fechar(topo));
         }
 
         public Task RemovePageAsync(PopupPage page, bool animate = true)
         {
-            return NaThreadDaInterface(() =>
+            if (page == null)
+                throw new ArgumentNullException(nameof(page));
+            lock (pilha)
             {
-                if (page == null)
-                    throw new ArgumentNullException(nameof(page));
-                lock (pilha)
-                    if (!pilha.Contains(page))
-                        throw new InvalidOperationException("The page has not been pushed yet or has been removed already");
-                Remover(page);
-            });
+                if (!pilha.Remove(page))
+                    throw new InvalidOperationException("The page has not been pushed yet or has been removed already");
+            }
+            return NaThreadDaInterface(() => Fechar(page));
         }
 
-        void Remover(PopupPage page)
+        static void Fechar(PopupPage page)
         {
-            lock (pilha)
-                pilha.Remove(page);
             page.SendDisappearing();
             page.Parent = null;
         }
