@@ -11,6 +11,7 @@ using Rg.Plugins.Popup.Services;
 using Telefone;
 using Xamarin.Essentials;
 using Xamarin.Forms;
+using Microsoft.AspNetCore.Builder;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -39,6 +40,14 @@ namespace HoraDoEnem.Tests
                     {
                         Plataforma.Iniciar();
                         servidor = new Servidor.Servidor(new[] { "--urls", "http://127.0.0.1:0" });
+                        // The sponsor comes over a phone's network, after the app has read its
+                        // saved copy at start, as the app expects; loopback would race that read.
+                        servidor.Aplicacao.Use(async (contexto, proximo) =>
+                        {
+                            if (contexto.Request.Path == "/patrocinio")
+                                await System.Threading.Tasks.Task.Delay(200);
+                            await proximo();
+                        });
                         servidor.Aplicacao.StartAsync().GetAwaiter().GetResult();
                     }
                     return servidor;
@@ -87,10 +96,12 @@ namespace HoraDoEnem.Tests
         public static void Aguardar(Func<bool> condicao, int segundos = 10, string oQue = null)
         {
             var limite = DateTime.UtcNow.AddSeconds(segundos);
+            string primeira = null;
             while (!Plataforma.Executar(condicao))
             {
+                primeira ??= TextoDaTela();
                 if (DateTime.UtcNow > limite)
-                    throw new TimeoutException("Não aconteceu: " + (oQue ?? "condição") + "\nTela:\n" + TextoDaTela()
+                    throw new TimeoutException("Não aconteceu: " + (oQue ?? "condição") + "\nTela no início:\n" + primeira + "\nTela:\n" + TextoDaTela()
                         + (Plataforma.Erros.Count > 0 ? "\nErros: " + string.Join("\n", Plataforma.Erros) : ""));
                 Thread.Sleep(20);
             }

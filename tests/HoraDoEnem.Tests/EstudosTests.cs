@@ -128,7 +128,7 @@ namespace HoraDoEnem.Tests
             Tocar("[voltar]");
             Aguardar(() => Pagina<AulaPage>() != null, oQue: "volta à aula");
             Tocar("C2");
-            Aguardar(() => Pagina<PdfPage>()?.Title == "Competência 2", oQue: "PDF da competência");
+            Aguardar(() => NaTela("[PDF] /") && Pagina<PdfPage>().Title == "Competência 2", oQue: "PDF da competência");
             Plataforma.Executar(Plataforma.Voltar);
             Aguardar(() => Pagina<AulaPage>() != null, oQue: "botão voltar do aparelho");
             Tocar("H7");

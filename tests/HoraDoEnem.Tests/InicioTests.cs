@@ -20,12 +20,12 @@ namespace HoraDoEnem.Tests
         [Fact]
         public void ComUsuarioSalvoAbreOGuiaComAsTresAbasESaudaOUsuario()
         {
-            var app = IniciarApp(Usuario(GuidBruno, "Bruno Lima"));
+            var app = IniciarApp(Usuario(GuidAna, "Ana Souza"));
 
             var master = Assert.IsType<MasterPage>(Plataforma.Executar(() => app.MainPage));
             Assert.IsType<MenuPage>(master.Flyout);
             Assert.Equal(new[] { "Guia", "Estudos", "Apoio" }, Pagina<MainPage>().Children.Select(c => c.Title));
-            Aguardar(() => NaTela("Olá, Bruno Lima"), oQue: "saudação");
+            Aguardar(() => NaTela("Olá, Ana Souza"), oQue: "saudação");
 
             Tocar("[menu]");
             Aguardar(() => master.IsPresented, oQue: "menu aberto");

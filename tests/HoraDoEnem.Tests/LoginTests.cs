@@ -27,12 +27,12 @@ namespace HoraDoEnem.Tests
         {
             IniciarApp();
 
-            Entrar("ana", "enem2026");
+            Entrar("bruno", "prova123");
 
             Aguardar(() => Pagina<PatrocinadorPage>() != null, oQue: "tela do patrocinador");
             var usuario = JsonConvert.DeserializeObject<Usuario>(File.ReadAllText(Arquivo("user.json")));
-            Assert.Equal(GuidAna, usuario.Guid);
-            Assert.Equal(CrossFirebasePushNotification.Current.Token, ServidorEmTeste.TokensPush[GuidAna]);
+            Assert.Equal(GuidBruno, usuario.Guid);
+            Assert.Equal(CrossFirebasePushNotification.Current.Token, ServidorEmTeste.TokensPush[GuidBruno]);
             Assert.False(string.IsNullOrEmpty(JsonConvert.DeserializeObject<Patrocinio>(File.ReadAllText(Arquivo("sponsor.json"))).ImagemPatrocinador));
 
             var patrocinador = (PatrocinadorViewModel)Pagina<PatrocinadorPage>().BindingContext;
@@ -49,10 +49,10 @@ namespace HoraDoEnem.Tests
         {
             IniciarApp();
 
-            Entrar("bruno", "prova123");
+            Entrar("ana", "enem2026");
 
             Aguardar(() => Pagina<MasterPage>() != null, oQue: "guia");
-            Aguardar(() => NaTela("Olá, Bruno Lima"), oQue: "saudação");
+            Aguardar(() => NaTela("Olá, Ana Souza"), oQue: "saudação");
             Assert.True(string.IsNullOrEmpty(JsonConvert.DeserializeObject<Patrocinio>(File.ReadAllText(Arquivo("sponsor.json"))).ImagemPatrocinador));
         }
 

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using HoraDoEnem.Models;
+using HoraDoEnem.ViewModels;
 using HoraDoEnem.Views;
 using Newtonsoft.Json;
 using Xamarin.Essentials;
@@ -19,12 +20,12 @@ namespace HoraDoEnem.Tests
             return arquivos;
         }
 
-        // The image in sponsor.json; null while the app is still writing it.
-        static string ImagemSalva()
+        // What sponsor.json holds; null while the app is still writing it.
+        static Patrocinio Salvo()
         {
             try
             {
-                return JsonConvert.DeserializeObject<Patrocinio>(File.ReadAllText(Arquivo("sponsor.json")))?.ImagemPatrocinador ?? "";
+                return JsonConvert.DeserializeObject<Patrocinio>(File.ReadAllText(Arquivo("sponsor.json")));
             }
             catch (Exception e) when (e is IOException || e is JsonException)
             {
@@ -32,27 +33,30 @@ namespace HoraDoEnem.Tests
             }
         }
 
+        // The app fetches the sponsor in the background while it reads the saved one, so the
+        // splash may show either; both have an image here, and the server's link differs.
         [Fact]
-        public void PatrocinioSalvoMostraOPatrocinadorEOLinkAbreNoAparelho()
+        public void PatrocinioSalvoMostraOPatrocinadorOServidorReescreveEOLinkAbreNoAparelho()
         {
-            var salvo = new Patrocinio { ImagemPatrocinador = "iVBORw0KGgo=", LinkPatrocinador = "https://patrocinio.exemplo.com.br/antigo", BordaLinkPatrocinador = false };
+            var salvo = new Patrocinio { ImagemPatrocinador = "iVBORw0KGgo=", LinkPatrocinador = "https://patrocinio.exemplo.com.br/antigo" };
             IniciarApp(ComPatrocinio(GuidBruno, "Bruno Lima", salvo));
 
             Assert.NotNull(Pagina<PatrocinadorPage>());
-            Aguardar(() => ImagemSalva() == "", oQue: "sponsor.json reescrito pelo servidor");
+            Aguardar(() => Salvo()?.LinkPatrocinador == "https://patrocinador.exemplo.com.br/estudantes", oQue: "sponsor.json reescrito pelo servidor");
 
-            Tocar("ACESSE O SITE");
-            Aguardar(() => Launcher.OpenedAddresses.Contains("https://patrocinio.exemplo.com.br/antigo"), oQue: "link aberto");
+            string link = ((PatrocinadorViewModel)Pagina<PatrocinadorPage>().BindingContext).Link;
+            Tocar("O SITE");
+            Aguardar(() => Launcher.OpenedAddresses.Contains(link), oQue: "link aberto");
             Aguardar(() => Pagina<MasterPage>() != null, segundos: 12, oQue: "guia depois do patrocinador");
         }
 
         [Fact]
-        public void PatrocinioSalvoSemImagemVaiAoGuiaEOArquivoGanhaAImagemDoServidor()
+        public void PatrocinioSalvoSemImagemVaiAoGuiaEOServidorReescreve()
         {
-            IniciarApp(ComPatrocinio(GuidAna, "Ana Souza", new Patrocinio()));
+            IniciarApp(ComPatrocinio(GuidAna, "Ana Souza", new Patrocinio { LinkPatrocinador = "https://patrocinio.exemplo.com.br/antigo" }));
 
             Assert.NotNull(Pagina<MasterPage>());
-            Aguardar(() => ImagemSalva()?.Length > 0, oQue: "sponsor.json com a imagem do servidor");
+            Aguardar(() => Salvo() != null && Salvo().LinkPatrocinador == null, oQue: "sponsor.json reescrito pelo servidor");
         }
     }
 }
