@@ -24,6 +24,8 @@ namespace HoraDoEnem.Views {
 			InitializeComponent();
 
 			NavigationPage.SetHasNavigationBar(this, false);
+
+			BindingContext = new AreaApoioViewModel(VideoPlayer);
 		}
 
 		/// <summary>

@@ -53,8 +53,7 @@ namespace Telefone
         public Task<Stream> GetStreamAsync(Uri uri, CancellationToken cancellationToken) =>
             http.GetStreamAsync(uri, cancellationToken);
 
-        public IIsolatedStorageFile GetUserStoreForApplication() =>
-            throw new NotSupportedException("No isolated storage on the phone stand-in");
+        public IIsolatedStorageFile GetUserStoreForApplication() => new ArmazenamentoIsolado();
 
         public void OpenUriAction(Uri uri) => Xamarin.Essentials.Launcher.OpenAsync(uri);
 

@@ -116,6 +116,9 @@ namespace Telefone
                 case PDFView pdf:
                     Adicionar("[PDF] " + (pdf.Uri ?? "(carregando)"), null);
                     break;
+                case Image imagem when imagem.GestureRecognizers.Count > 0:
+                    Adicionar("[imagem]", Toque(imagem));
+                    break;
                 case VideoPlayer video:
                     Adicionar("[vídeo] " + (video.Source?.ToString() ?? "(sem vídeo)"), null);
                     break;

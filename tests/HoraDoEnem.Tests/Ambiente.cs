@@ -117,10 +117,10 @@ namespace HoraDoEnem.Tests
         /// Waits for a line holding the text and acts on it as the user would: a tap, or, with a
         /// value, typing it or picking it.
         /// </summary>
-        public static void Tocar(string texto, string valor = null)
+        public static void Tocar(string texto, string valor = null, int vez = 1)
         {
             Telefone.Tela.Linha linha = null;
-            Aguardar(() => (linha = Telefone.Tela.Montar().Linhas.FirstOrDefault(l => l.Acao != null && l.Texto.Contains(texto))) != null,
+            Aguardar(() => (linha = Telefone.Tela.Montar().Linhas.Where(l => l.Acao != null && l.Texto.Contains(texto)).Skip(vez - 1).FirstOrDefault()) != null,
                 oQue: "linha tocável com \"" + texto + "\"");
             Plataforma.Executar(() => linha.Acao(valor));
         }
