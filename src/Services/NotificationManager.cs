@@ -8,8 +8,8 @@ using Xamarin.Forms;
 namespace HoraDoEnem.Services
 {
     /// <summary>
-    /// Keeps one reminder per id and raises NotificationReceived, off the UI thread, when its
-    /// time comes; a time already past falls due at once.
+    /// Keeps one reminder per id and raises NotificationReceived on the UI thread, as a phone's
+    /// alarm receiver does, when its time comes; a time already past falls due at once.
     /// </summary>
     public class NotificationManager : INotificationManager
     {
@@ -57,7 +57,8 @@ namespace HoraDoEnem.Services
                 lembretes.Remove(id);
             }
 
-            NotificationReceived?.Invoke(this, new NotificationEventArgs { Id = id, Title = title, Message = message });
+            Device.BeginInvokeOnMainThread(() =>
+                NotificationReceived?.Invoke(this, new NotificationEventArgs { Id = id, Title = title, Message = message }));
         }
 
         static void Agendar(Timer timer, DateTime notifyTime)
