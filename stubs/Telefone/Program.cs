@@ -1,12 +1,15 @@
 // The start: the phone stand-in run as a program. It starts the platform, points the app at the
 // server named on the command line, creates App as the phone would, then shows the visible page
 // as numbered lines and reads a line: "N" taps line N, "N text" types or picks text there,
-// "voltar" is the phone's back button, an empty line shows the screen again, "sair" ends.
+// "voltar" is the phone's back button, an empty line shows the screen again, "sair" ends; "token",
+// "push" and "push-aberta" deliver what the push service would.
 using System;
 using System.IO;
 using System.Linq;
+using System.Threading.Tasks;
 using HoraDoEnem;
 using HoraDoEnem.Models;
+using Plugin.FirebasePushNotification;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 
@@ -76,10 +79,13 @@ namespace Telefone
                 }
 
                 string[] partes = entrada.Split(' ', 2);
+                if (Entregar(partes[0], partes.Length > 1 ? partes[1] : ""))
+                    continue;
+
                 if (!int.TryParse(partes[0], out int numero))
                 {
                     if (entrada != "")
-                        Console.WriteLine("Use N, N texto, voltar ou sair.");
+                        Console.WriteLine("Use N, N texto, voltar, token VALOR, push chave=valor;..., push-aberta chave=valor;... ou sair.");
                     continue;
                 }
                 var tocaveis = tela.Linhas.Where(l => l.Acao != null).ToList();
@@ -89,6 +95,23 @@ namespace Telefone
                     continue;
                 }
                 Plataforma.Postar(() => tocaveis[numero - 1].Acao(partes.Length > 1 ? partes[1] : null));
+            }
+        }
+
+        // What the push service sends, delivered off the UI thread as the service does:
+        // "token VALOR" a new token, "push chave=valor;chave=valor" a message, "push-aberta ..."
+        // a message the user opened from the notification bar.
+        static bool Entregar(string comando, string resto)
+        {
+            var push = CrossFirebasePushNotification.Current;
+            var dados = resto.Split(';', StringSplitOptions.RemoveEmptyEntries).Select(p => p.Split('=', 2))
+                .Where(p => p.Length == 2).ToDictionary(p => p[0].Trim(), p => (object)p[1].Trim());
+            switch (comando)
+            {
+                case "token": Task.Run(() => push.DeliverTokenRefresh(resto.Trim())).Wait(); return true;
+                case "push": Task.Run(() => push.DeliverNotification(dados)).Wait(); return true;
+                case "push-aberta": Task.Run(() => push.DeliverNotificationOpened(dados)).Wait(); return true;
+                default: return false;
             }
         }
 
