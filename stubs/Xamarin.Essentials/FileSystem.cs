@@ -1,12 +1,10 @@
 // Stand-in for Xamarin.Essentials.FileSystem: the app's data folder, which the host picks.
-using System;
 using System.IO;
 
 namespace Xamarin.Essentials
 {
     public static class FileSystem
     {
-        public static string AppDataDirectory { get; set; } =
-            Environment.GetEnvironmentVariable("HORADOENEM_DADOS") ?? Path.Combine(Path.GetTempPath(), "HoraDoEnem");
+        public static string AppDataDirectory { get; set; } = Path.Combine(Path.GetTempPath(), "HoraDoEnem");
     }
 }

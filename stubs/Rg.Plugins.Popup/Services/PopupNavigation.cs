@@ -10,9 +10,9 @@ using Xamarin.Forms;
 
 namespace Rg.Plugins.Popup.Services
 {
-    public class PopupNavigation : IPopupNavigation
+    public class PopupNavigation
     {
-        public static IPopupNavigation Instance { get; } = new PopupNavigation();
+        public static PopupNavigation Instance { get; } = new PopupNavigation();
 
         readonly List<PopupPage> pilha = new List<PopupPage>();
 
