@@ -40,8 +40,7 @@ namespace HoraDoEnem
                 {
                     List<HoraDoEnem.Models.Agenda> agendas = JsonConvert.DeserializeObject<List<HoraDoEnem.Models.Agenda>>(File.ReadAllText(arquivo));
 
-                    // First throws when no saved event has the notification's Id, so a reminder is
-                    // shown only for events still in personalCalendar.json.
+                    // A deleted event's reminder is cancelled with it, so the Id is always found.
                     HoraDoEnem.Models.Agenda evento = agendas.First(c => c.Id == evtData.Id);
 
                     // The dialog is marshalled to the main thread because this event may be raised

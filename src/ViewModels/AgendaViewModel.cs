@@ -205,6 +205,10 @@ namespace HoraDoEnem.ViewModels
                                 {
                                     listaAgenda.Add(item);
                                 }
+                                else
+                                {
+                                    item.CancelarLembrete();
+                                }
                             }
                         }
                         // Rewrites the file even when it did not exist, leaving an empty JSON

@@ -127,9 +127,7 @@ namespace HoraDoEnem.ViewModels
                 YoutubeClient youtube = new YoutubeClient();
 
                 var mediaStreamInfos = await youtube.Videos.Streams.GetManifestAsync("7HrDNS15thQ");
-                // First throws on an empty sequence, so the null check below never catches a
-                // missing stream, and an exception skips AguardarPage.Hide.
-                var video = mediaStreamInfos.GetMuxedStreams().First();
+                var video = mediaStreamInfos.GetMuxedStreams().FirstOrDefault();
 
                 if (video != null)
                 {

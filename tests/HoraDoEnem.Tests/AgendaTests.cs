@@ -120,10 +120,20 @@ namespace HoraDoEnem.Tests
             Aguardar(() => Popup<DialogoPage>() == null, oQue: "diálogo fechado");
             Assert.Single(AgendaSalva());
 
-            Tocar("[botão] Excluir");
-            Tocar("[botão] Sim, exclua o evento");
-            Aguardar(() => Pagina<AgendaPage>() == null, oQue: "evento excluído");
+            var lembretes = new Lembretes();
+            DependencyService.RegisterSingleton<INotificationManager>(lembretes);
+            try
+            {
+                Tocar("[botão] Excluir");
+                Tocar("[botão] Sim, exclua o evento");
+                Aguardar(() => Pagina<AgendaPage>() == null, oQue: "evento excluído");
+            }
+            finally
+            {
+                DependencyService.Register<INotificationManager, NotificationManager>();
+            }
             Assert.Empty(AgendaSalva());
+            Assert.Equal(new[] { 3 }, lembretes.Cancelados);
             Aguardar(() => !calendario.Itens.Single(i => i.Data.Day == 18).Pessoal, oQue: "calendário sem o evento");
         }
 
