@@ -40,16 +40,19 @@ namespace HoraDoEnem
                 {
                     List<HoraDoEnem.Models.Agenda> agendas = JsonConvert.DeserializeObject<List<HoraDoEnem.Models.Agenda>>(File.ReadAllText(arquivo));
 
-                    // A deleted event's reminder is cancelled with it, so the Id is always found.
-                    HoraDoEnem.Models.Agenda evento = agendas.First(c => c.Id == evtData.Id);
+                    // A reminder whose event is no longer in the file shows nothing.
+                    HoraDoEnem.Models.Agenda evento = agendas.FirstOrDefault(c => c.Id == evtData.Id);
 
                     // The dialog is marshalled to the main thread because this event may be raised
                     // off the UI thread.
-                    MainThread.BeginInvokeOnMainThread(async () => 
+                    if (evento != null)
                     {
-                        await DialogoPage.Show($"<p><b>{evento.Titulo}</b></p>" +
-                            $"<p>{evento.Descricao}</p>", evtData.Title, null, null, null);
-                    });
+                        MainThread.BeginInvokeOnMainThread(async () => 
+                        {
+                            await DialogoPage.Show($"<p><b>{evento.Titulo}</b></p>" +
+                                $"<p>{evento.Descricao}</p>", evtData.Title, null, null, null);
+                        });
+                    }
 
                     
                 }
@@ -108,7 +111,10 @@ namespace HoraDoEnem
                 // A notification without a body shows no dialog, even if it has a title.
                 if (!string.IsNullOrEmpty(body))
                 {
-                    await DialogoPage.Show(body, title, null, null, null);
+                    Device.BeginInvokeOnMainThread(async () =>
+                    {
+                        await DialogoPage.Show(body, title, null, null, null);
+                    });
 
                 }
             };

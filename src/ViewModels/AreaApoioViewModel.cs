@@ -126,13 +126,20 @@ namespace HoraDoEnem.ViewModels
 
                 YoutubeClient youtube = new YoutubeClient();
 
-                var mediaStreamInfos = await youtube.Videos.Streams.GetManifestAsync("7HrDNS15thQ");
-                var video = mediaStreamInfos.GetMuxedStreams().FirstOrDefault();
-
-                if (video != null)
+                try
                 {
-                    VideoSource = video.Url;
-                    ExibindoTutorial = true;
+                    var mediaStreamInfos = await youtube.Videos.Streams.GetManifestAsync("7HrDNS15thQ");
+                    var video = mediaStreamInfos.GetMuxedStreams().FirstOrDefault();
+
+                    if (video != null)
+                    {
+                        VideoSource = video.Url;
+                        ExibindoTutorial = true;
+                    }
+                }
+                catch
+                {
+                    await DialogoPage.Show("Infelizmente não foi possível acessar este recurso");
                 }
 
                 await AguardarPage.Hide();

@@ -240,9 +240,9 @@ namespace HoraDoEnem.ViewModels
             }
             catch (Exception ex)
             {
-
+                await DialogoPage.Show("Infelizmente não foi possível acessar este recurso");
             }
-            // Runs whether or not the load failed, since the catch swallows every exception.
+            // Runs whether or not the load failed, since the catch handles every exception.
             await AguardarPage.Hide();
         }
 

@@ -47,19 +47,26 @@ namespace HoraDoEnem.ViewModels
         }
 
         /// <summary>
-        /// The token request is not inside a try block, so a failure leaves the overlay showing and
-        /// Url unset.
+        /// A failed token request hides the overlay, leaves Url unset and shows a message.
         /// </summary>
         private async void OnPageAppearingCommand(object obj)
         {
             await AguardarPage.Show("Aguarde um momento");
             var arquivo = Path.Combine(FileSystem.AppDataDirectory, "user.json");
             var usuario = JsonConvert.DeserializeObject<Usuario>(File.ReadAllText(arquivo));
-            var token = await RestApi.Service.GetAccessToken(usuario.Guid, "guia/ficha");
-            await AguardarPage.Hide();
-            // Url is set after hiding, and the Navigating event then shows the overlay again for
-            // the page load.
-            Url = Settings.BaseUrl + "usuario/pagina?token=" + token.Trim('"');
+            try
+            {
+                var token = await RestApi.Service.GetAccessToken(usuario.Guid, "guia/ficha");
+                await AguardarPage.Hide();
+                // Url is set after hiding, and the Navigating event then shows the overlay again for
+                // the page load.
+                Url = Settings.BaseUrl + "usuario/pagina?token=" + token.Trim('"');
+            }
+            catch (Exception)
+            {
+                await AguardarPage.Hide();
+                await DialogoPage.Show("Infelizmente não foi possível acessar este recurso");
+            }
         }
     }
 }

@@ -155,9 +155,12 @@ namespace HoraDoEnem.ViewModels
                     {
                         MostraErro(exc.StatusCode);
                     }
+                    catch (Exception)
+                    {
+                        await DialogoPage.Show("Não foi possível comunicar-se com o servidor");
+                    }
 
-                    // Runs after both success and API errors; an exception other than ApiException
-                    // skips it.
+                    // Runs after success and after any error.
                     await AguardarPage.Hide();
                 }
             });

@@ -60,6 +60,7 @@ namespace HoraDoEnem.ViewModels
                 }
 
             } catch (System.Exception) {
+                await DialogoPage.Show("Infelizmente não foi possível acessar este recurso");
             }
 
             await AguardarPage.Hide();

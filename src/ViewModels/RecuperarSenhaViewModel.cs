@@ -88,6 +88,10 @@ namespace HoraDoEnem.ViewModels
                         String.Format("Não foi possível comunicar-se com o servidor ({0})", (int)exc.StatusCode)
                     );
                 }
+                catch (Exception)
+                {
+                    await DialogoPage.Show("Não foi possível comunicar-se com o servidor");
+                }
 
                 await AguardarPage.Hide();
             });

@@ -90,10 +90,17 @@ namespace HoraDoEnem.ViewModels
             {
                 id = match.Groups[7].Value;
                 var youtube = new YoutubeClient();
-                var streamManifest = await youtube.Videos.Streams.GetManifestAsync(id);
-                // Only muxed streams carry audio and video together, which the player needs from a
-                // single URL.
-                streamInfo = streamManifest.GetMuxedStreams().FirstOrDefault();
+                // A video that can't be reached leaves streamInfo null, so the message below shows.
+                try
+                {
+                    var streamManifest = await youtube.Videos.Streams.GetManifestAsync(id);
+                    // Only muxed streams carry audio and video together, which the player needs from a
+                    // single URL.
+                    streamInfo = streamManifest.GetMuxedStreams().FirstOrDefault();
+                }
+                catch (Exception)
+                {
+                }
             }
 
             if (streamInfo != null)

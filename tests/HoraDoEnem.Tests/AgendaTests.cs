@@ -149,6 +149,15 @@ namespace HoraDoEnem.Tests
 
             Aguardar(() => Popup<DialogoPage>() != null && NaTela("Estudar química") && NaTela("Estequiometria"), oQue: "diálogo do lembrete");
             Assert.Equal(2, AgendaSalva().Single().IntervaloLembrete);
+            Tocar("[botão] Ok");
+            Aguardar(() => Popup<DialogoPage>() == null, oQue: "diálogo fechado");
+
+            // A reminder whose event is not in the file shows nothing, and the app goes on.
+            bool recebido = false;
+            DependencyService.Get<INotificationManager>().NotificationReceived += (s, e) => recebido = true;
+            new Agenda { Id = 9, Titulo = "Fora do arquivo", Data = hoje, IntervaloLembrete = 2 }.CriaLembrete();
+            Aguardar(() => recebido, oQue: "lembrete sem evento tratado");
+            Assert.Null(Popup<DialogoPage>());
         }
 
         class Lembretes : INotificationManager

@@ -57,6 +57,27 @@ namespace HoraDoEnem.Tests
 
         public static string UrlServidor => ServidorEmTeste.Aplicacao.Urls.First().TrimEnd('/') + "/";
 
+        // An address where nothing listens, as the backend is for a phone with no network.
+        public const string SemRede = "http://127.0.0.1:1/";
+
+        /// <summary>
+        /// Runs the steps with every connection outside this machine refused (YouTube's), as on a
+        /// phone with no network.
+        /// </summary>
+        public static void SemInternet(Action passos)
+        {
+            var anterior = System.Net.Http.HttpClient.DefaultProxy;
+            System.Net.Http.HttpClient.DefaultProxy = new System.Net.WebProxy(SemRede, BypassOnLocal: true);
+            try
+            {
+                passos();
+            }
+            finally
+            {
+                System.Net.Http.HttpClient.DefaultProxy = anterior;
+            }
+        }
+
         /// <summary>
         /// Starts the app on a new data folder holding the given files.
         /// </summary>

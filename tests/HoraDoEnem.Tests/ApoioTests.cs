@@ -75,6 +75,18 @@ namespace HoraDoEnem.Tests
         }
 
         [Fact]
+        public void TutorialSemRedeMostraODialogoETiraAEspera()
+        {
+            AbrirApoio();
+
+            SemInternet(() =>
+            {
+                Tocar("[imagem]");
+                Aguardar(() => NaTela("Infelizmente não foi possível acessar este recurso") && Popup<AguardarPage>() == null, oQue: "sem rede, diálogo e sem espera");
+            });
+        }
+
+        [Fact]
         public void DicasAbremCadaPaginaNoNavegador()
         {
             AbrirApoio();

@@ -70,12 +70,21 @@ namespace HoraDoEnem.Tests
         [Fact]
         public void VideoSemIdValidoMostraAMensagem()
         {
-            AbrirEpisodios(ComEpisodiosSalvos(new Episodio { Id = 1, IdSemana = 1, Titulo = "Sem vídeo", IdVideo = "curto" }), servidorFora: true);
+            AbrirEpisodios(ComEpisodiosSalvos(new Episodio { Id = 1, IdSemana = 1, Titulo = "Sem vídeo", IdVideo = "curto" },
+                new Episodio { Id = 2, IdSemana = 1, Titulo = "Fora do ar", IdVideo = "aBcDeFgHiJ1" }), servidorFora: true);
 
             Tocar("Sem vídeo");
 
             Aguardar(() => NaTela("Não foi possível acessar o vídeo neste momento"), oQue: "mensagem do vídeo");
             Assert.Null(Popup<AguardarPage>());
+
+            Tocar("[botão] Ok");
+            Tocar("[voltar]");
+            SemInternet(() =>
+            {
+                Tocar("Fora do ar");
+                Aguardar(() => NaTela("Não foi possível acessar o vídeo neste momento") && Popup<AguardarPage>() == null, oQue: "sem rede, mensagem do vídeo");
+            });
         }
     }
 }

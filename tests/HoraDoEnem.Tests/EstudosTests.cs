@@ -50,6 +50,11 @@ namespace HoraDoEnem.Tests
             string url = ((FichaDesempenhoViewModel)Pagina<FichaDesempenhoPage>().BindingContext).Url;
             Assert.StartsWith(Settings.BaseUrl + "usuario/pagina?token=", url);
             Assert.Contains("Ana Souza: 2 aula(s) estudada(s)", Baixar(url));
+
+            Tocar("[voltar]");
+            Settings.BaseUrl = SemRede;
+            Tocar("Ficha de Acompanhamento");
+            Aguardar(() => NaTela("Infelizmente não foi possível acessar este recurso") && Popup<AguardarPage>() == null, oQue: "sem rede, diálogo e sem espera");
         }
 
         [Fact]
@@ -133,6 +138,11 @@ namespace HoraDoEnem.Tests
             Aguardar(() => Pagina<AulaPage>() != null, oQue: "botão voltar do aparelho");
             Tocar("H7");
             Aguardar(() => Pagina<PdfPage>()?.Title == "Habilidade 7", oQue: "PDF da habilidade");
+
+            Tocar("[voltar]");
+            Settings.BaseUrl = SemRede;
+            Tocar("Ler Material 1");
+            Aguardar(() => NaTela("Infelizmente não foi possível acessar este recurso") && Popup<AguardarPage>() == null, oQue: "sem rede, diálogo e sem espera");
         }
 
         [Fact]
@@ -161,6 +171,11 @@ namespace HoraDoEnem.Tests
             Tocar("Parte 2");
 
             Aguardar(() => NaTela("Infelizmente não foi possível acessar este recurso"), oQue: "diálogo");
+            Tocar("[botão] Ok");
+
+            Tocar("[voltar]");
+            Tocar("Título: Brasil Colônia");
+            Aguardar(() => NaTela("Infelizmente não foi possível acessar este recurso") && Popup<AguardarPage>() == null, oQue: "aula recusada, diálogo");
         }
     }
 }

@@ -90,6 +90,11 @@ namespace HoraDoEnem.Tests
             Tocar("Entrar");
             Aguardar(() => NaTela("Não foi possível comunicar-se com o servidor (404)"), oQue: "diálogo com o código");
             Assert.False(File.Exists(Arquivo("user.json")));
+
+            Tocar("[botão] Ok");
+            Settings.BaseUrl = SemRede;
+            Tocar("Entrar");
+            Aguardar(() => NaTela("Não foi possível comunicar-se com o servidor") && Popup<AguardarPage>() == null, oQue: "sem rede, diálogo sem código e sem espera");
         }
 
         [Fact]

@@ -1,3 +1,4 @@
+using HoraDoEnem.Models;
 using HoraDoEnem.Views;
 using Xunit;
 using static HoraDoEnem.Tests.Ambiente;
@@ -33,6 +34,11 @@ namespace HoraDoEnem.Tests
             Digitar("[campo]", "fulano");
             Tocar("[botão] Recuperar Senha");
             Aguardar(() => NaTela("Não foi possível localizar sua assinatura"), oQue: "login desconhecido");
+
+            Settings.BaseUrl = SemRede;
+            Tocar("[botão] Recuperar Senha");
+            Aguardar(() => NaTela("Não foi possível comunicar-se com o servidor") && Popup<AguardarPage>() == null, oQue: "sem rede, diálogo e sem espera");
+            Tocar("[botão] Ok");
 
             Tocar("[botão] Cancelar");
             Aguardar(() => Popup<RecuperarSenhaPage>() == null, oQue: "popup fechado");
