@@ -69,9 +69,11 @@ namespace HoraDoEnem.Tests
         {
             AbrirApoio();
 
-            Tocar("Assista a última aula");
-
-            Aguardar(() => Pagina<VideoPage>()?.Title == "Episódio exibido em 11/12", oQue: "vídeo do último episódio");
+            SemInternet(() =>
+            {
+                Tocar("Assista a última aula");
+                Aguardar(() => Pagina<VideoPage>()?.Title == "Episódio exibido em 11/12" && NaTela("Não foi possível acessar o vídeo neste momento"), oQue: "vídeo do último episódio");
+            });
         }
 
         [Fact]

@@ -41,9 +41,12 @@ namespace HoraDoEnem.Tests
             Assert.True(NaTela("Leis de Newton | Física | Prof. Sônia Prado | ASSISTA AGORA"));
             Assert.Equal(6, JsonConvert.DeserializeObject<List<Episodio>>(File.ReadAllText(Arquivo("episodes.json"))).Count);
 
-            Tocar("Leis de Newton");
-
-            Aguardar(() => Pagina<VideoPage>()?.Title == "Leis de Newton", oQue: "página do vídeo");
+            // YouTube is out of reach here: the page opens and its lookup ends before the next test.
+            SemInternet(() =>
+            {
+                Tocar("Leis de Newton");
+                Aguardar(() => Pagina<VideoPage>()?.Title == "Leis de Newton" && NaTela("Não foi possível acessar o vídeo neste momento"), oQue: "página do vídeo");
+            });
         }
 
         [Fact]
