@@ -64,14 +64,14 @@ namespace HoraDoEnem.ViewModels
         {
             this.VideoPlayer = VideoPlayer;
 
-            var settings = JsonConvert
+            var usuario = JsonConvert
                     .DeserializeObject<Usuario>
                     (System.IO.File.ReadAllText(Path.Combine(FileSystem.AppDataDirectory, "user.json")));
 
-            Nome = settings.Nome;
+            Nome = usuario.Nome;
 
             // The user's Guid identifies the caller for every RestApi request made from this page.
-            guid = settings.Guid;
+            guid = usuario.Guid;
 
             AbrirMenuCommand = new Command(OnAbrirMenuClicked);
             AbrirMinitestes = new Command(OnAbrirMinitestesClicked);

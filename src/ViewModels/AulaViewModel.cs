@@ -112,9 +112,9 @@ namespace HoraDoEnem.ViewModels
         {
             DebounceDispatcher.Debounce(async () =>
             {
-                var obj2 = (KeyValuePair<string, string>) obj;
-                string headerText = (obj2.Key.StartsWith("C") ? "Competência " : "Habilidade ") + obj2.Key.Substring(1);
-                await ((FlyoutPage)RootPage).Detail.Navigation.PushAsync(new PdfPage(headerText, obj2.Value));
+                var habilidade = (KeyValuePair<string, string>) obj;
+                string headerText = (habilidade.Key.StartsWith("C") ? "Competência " : "Habilidade ") + habilidade.Key.Substring(1);
+                await ((FlyoutPage)RootPage).Detail.Navigation.PushAsync(new PdfPage(headerText, habilidade.Value));
             }, 200);
         }
 
@@ -122,9 +122,9 @@ namespace HoraDoEnem.ViewModels
         {
             DebounceDispatcher.Debounce(async () =>
             {
-                var obj2 = (KeyValuePair<int, string>)obj;
+                var material = (KeyValuePair<int, string>)obj;
 
-                await ((FlyoutPage)RootPage).Detail.Navigation.PushAsync(new PdfPage(Aula.Titulo, obj2.Value));
+                await ((FlyoutPage)RootPage).Detail.Navigation.PushAsync(new PdfPage(Aula.Titulo, material.Value));
             }, 200);
         }
 
@@ -132,13 +132,13 @@ namespace HoraDoEnem.ViewModels
         {
             DebounceDispatcher.Debounce(async () =>
             {
-                var obj2 = (KeyValuePair<int, string>)obj;
+                var video = (KeyValuePair<int, string>)obj;
                 try
                 {
                     // The video id comes from the pair's Value, which holds the video number as
                     // text, not from the 1-based position kept in Key.
                     var token = await Service.GetAccessToken(guid, string.Format("CentroEstudos/VideoPlayer?IdAula={0}&IdVIdeo={1}",
-                        Aula.Id, obj2.Value));
+                        Aula.Id, video.Value));
 
                     // The service returns the token as a JSON string, so its surrounding quotes
                     // are trimmed before it goes into the query string.
@@ -221,17 +221,15 @@ namespace HoraDoEnem.ViewModels
 
                 Videos = videos;
 
-                // Starts a fresh list instead of clearing the one just assigned to Videos, which
-                // the view is still bound to.
-                videos = new List<KeyValuePair<int, string>>();
+                List<KeyValuePair<int, string>> materiais = new List<KeyValuePair<int, string>>();
 
                 foreach (string material in Aula.Materiais)
                 {
                     // Duplicate materials likewise share the position of their first occurrence.
-                    videos.Add(new KeyValuePair<int, string>(Aula.Materiais.IndexOf(material) + 1, material));
+                    materiais.Add(new KeyValuePair<int, string>(Aula.Materiais.IndexOf(material) + 1, material));
                 }
 
-                Materiais = videos;
+                Materiais = materiais;
 
                 var token = await Service.GetAccessToken(guid, string.Format("CentroEstudos/VideoPlayer?IdAula={0}&IdVIdeo={1}",
                     Aula.Id, Aula.Videos.First()));

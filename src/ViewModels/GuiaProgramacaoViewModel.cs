@@ -14,7 +14,7 @@ namespace HoraDoEnem.ViewModels
     public class GuiaProgramacaoViewModel : BaseViewModel
     {
         public Command AbrirMenuCommand { get; }
-        public Command AbrirAreCommand { get; }
+        public Command AbrirAreaCommand { get; }
         public Command AbrirFichaCommand { get; }
 
         public string Nome { get; set; } = "";
@@ -26,7 +26,7 @@ namespace HoraDoEnem.ViewModels
             Nome = usuario.Nome;
 
             AbrirMenuCommand = new Command(OnAbrirMenuClicked);
-            AbrirAreCommand = new Command(OnAbrirAreClicked);
+            AbrirAreaCommand = new Command(OnAbrirAreaClicked);
             AbrirFichaCommand = new Command(OnAbrirFichaCommand);
         }
 
@@ -38,7 +38,7 @@ namespace HoraDoEnem.ViewModels
             }, 200);
         }
 
-        private void OnAbrirAreClicked(object obj)
+        private void OnAbrirAreaClicked(object obj)
         {
             DebounceDispatcher.Debounce(async () =>
             {
