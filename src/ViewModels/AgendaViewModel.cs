@@ -275,13 +275,12 @@ namespace HoraDoEnem.ViewModels
                                 }
 
                                 var intervalo = ((KeyValuePair<int, string>)Lembrete).Key;
-                                var novaData = DateTime.ParseExact(Data, "d/M/yyyy", CultureInfo.InvariantCulture);
 
                                 var notificacaoAlterar = new Agenda
                                 {
                                     Id = item.Id,
                                     Titulo = Titulo,
-                                    Data = novaData,
+                                    Data = dataSalvar,
                                     Hora = Horario,
                                     Descricao = Descricao,
                                     IntervaloLembrete = intervalo,

@@ -155,7 +155,7 @@ namespace HoraDoEnem.ViewModels
         {
             DebounceDispatcher.Debounce(async () =>
             {
-                ((Application.Current.MainPage as MasterDetailPage) as FlyoutPage).IsPresented = true;
+                (Application.Current.MainPage as FlyoutPage).IsPresented = true;
             });
         }
 

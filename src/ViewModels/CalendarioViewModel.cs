@@ -210,7 +210,7 @@ namespace HoraDoEnem.ViewModels
 
                 try
                 {
-                    Calendar = (await Service.GetCalendar(Usuario.Guid));
+                    Calendar = await Service.GetCalendar(Usuario.Guid);
 
                     // The cache is rewritten only when the download succeeds; on failure the
                     // earlier calendar.json, if any, is still used.

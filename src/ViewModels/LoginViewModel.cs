@@ -196,7 +196,7 @@ namespace HoraDoEnem.ViewModels
         {
             // 400 and 403 are shown as bad credentials under the login field; any other status
             // opens a dialog with the numeric code.
-            if((int)StatusCode == 403 || (int)StatusCode == 400) {
+            if(StatusCode == System.Net.HttpStatusCode.Forbidden || StatusCode == System.Net.HttpStatusCode.BadRequest) {
                 ErroLogin = "Nome de usuário ou senha inválidos";
 
             } else {

@@ -80,22 +80,22 @@ namespace HoraDoEnem.ViewModels
                             switch ((value as ItemMenu).IdMenu)
                             {
                                 case ItemMenu.Type.FichaDesempenho:
-                                    await ((FlyoutPage)(RootPage)).Detail.Navigation.PushAsync(new FichaDesempenhoPage());
+                                    await ((FlyoutPage)RootPage).Detail.Navigation.PushAsync(new FichaDesempenhoPage());
                                     break;
                                 case ItemMenu.Type.Noticias:
-                                    await ((FlyoutPage)(RootPage)).Detail.Navigation.PushAsync(new ListaItensPage(new NoticiasViewModel()));
+                                    await ((FlyoutPage)RootPage).Detail.Navigation.PushAsync(new ListaItensPage(new NoticiasViewModel()));
                                     break;
                                 case ItemMenu.Type.DueloEnem:
-                                    await ((FlyoutPage)(RootPage)).Detail.Navigation.PushAsync(new DueloPage());
+                                    await ((FlyoutPage)RootPage).Detail.Navigation.PushAsync(new DueloPage());
                                     break;
                                 case ItemMenu.Type.HoraDoEnemNaTV:
-                                    await ((FlyoutPage)(RootPage)).Detail.Navigation.PushAsync(new ListaItensPage(new EpisodiosViewModel()));
+                                    await ((FlyoutPage)RootPage).Detail.Navigation.PushAsync(new ListaItensPage(new EpisodiosViewModel()));
                                     break;
                                 case ItemMenu.Type.CalendarioAgenda:
-                                    await ((FlyoutPage)(RootPage)).Detail.Navigation.PushAsync(new CalendarioPage());
+                                    await ((FlyoutPage)RootPage).Detail.Navigation.PushAsync(new CalendarioPage());
                                     break;
                                 case ItemMenu.Type.PoliticaDePrivacidade:
-                                    await ((FlyoutPage)(RootPage)).Detail.Navigation.PushAsync(new PoliticaPrivacidadePage());
+                                    await ((FlyoutPage)RootPage).Detail.Navigation.PushAsync(new PoliticaPrivacidadePage());
                                     break;
                             }                            
                         }

@@ -63,7 +63,7 @@ namespace HoraDoEnem.ViewModels
 
                             try {
                                 noticia = await RestApi.Service.GetNew(usuario.Guid, value.Origem, value.Numero, value.Nivel, value.Ordem);
-                                await ((FlyoutPage)(RootPage)).Detail.Navigation.PushAsync(new NoticiaPage(noticia));
+                                await ((FlyoutPage)RootPage).Detail.Navigation.PushAsync(new NoticiaPage(noticia));
                             } catch (System.Exception) {
                                 // Any failure, in fetching or in pushing the page, ends in this
                                 // dialog instead of an error.

@@ -43,8 +43,6 @@ namespace HoraDoEnem.ViewModels
 
             try {
                 HttpContent conteudo = await RestApi.Service.GetFile(usuario.Guid, url);
-                // Reads the body once as a string before reading it again as a stream.
-                String rawContent = await conteudo.ReadAsStringAsync();
 
                 using(Stream streamToReadFrom = await conteudo.ReadAsStreamAsync()) {
                     // generate a temp file to write to

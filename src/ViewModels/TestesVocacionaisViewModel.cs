@@ -32,9 +32,7 @@ namespace HoraDoEnem.ViewModels
             // Reading the saved user in the constructor means the file must already exist; a
             // missing or unreadable file throws here, before any command can run.
             var path = Path.Combine(FileSystem.AppDataDirectory, "user.json");
-            string JsonString = File.ReadAllText(path);
-
-            usuario = JsonConvert.DeserializeObject<Usuario>(JsonString);
+            usuario = JsonConvert.DeserializeObject<Usuario>(File.ReadAllText(path));
         }
 
         void OnAbrirPerfilClicked(object obj)
